@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// Marks a music source: MenuHandlerGameplay.OptionsMenu keeps these playing while paused.
+public class Soundtracks : MonoBehaviour {
+}
