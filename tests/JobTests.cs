@@ -83,8 +83,8 @@ public class JobTests {
 	[Fact]
 	public void PanelsShowOneAndOptionsAndGraphicsExcludeEachOther() {
 		Load(1);
-		Do(Menu + "EnableMenu getCoinsMenu");
-		Assert.True(Shown("getCoinsMenu") && !Shown("entranceMenu"));
+		Do(Menu + "EnableMenu loadingMenu", Menu + "EnableMenu getCoinsMenu");
+		Assert.True(Shown("getCoinsMenu") && !Shown("entranceMenu") && !Shown("loadingMenu"));
 		Do(Menu + "OptionsMenu", Menu + "GraphicsMenu");
 		Assert.True(Shown("graphicsMenu") && !Shown("optionsMenu"));
 		Do(Menu + "OptionsMenu");
