@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (a whole engine is not rebuilt): math, time, application, saved
-// settings, audio, quality and physics types, with no rendering, sound output or physics.
+// settings, audio, quality, physics and UI types, with no rendering, sound output or physics.
 using System;
 using System.Collections.Generic;
 
