@@ -11,6 +11,8 @@ public class Oil : MonoBehaviour {
     // vehicle's default wheel friction curves.
     WheelFrictionCurve[] frictionCurves;
     RCCSkidmarks skidmarks;
+    // slip routines running; the first saves defaults, the last restores.
+    int slips;
     // slip parameters.
     public float targetSlip = .25f;
     void Start() {
@@ -39,7 +41,9 @@ public class Oil : MonoBehaviour {
         wheelColliders = player.GetComponentsInChildren<WheelCollider>();
 
         // determine arrays.
-        defaultSlips = new float[wheelColliders.Length];
+        bool first = slips++ == 0;
+        if (first)
+            defaultSlips = new float[wheelColliders.Length];
         frictionCurves = new WheelFrictionCurve[wheelColliders.Length];
 
 
@@ -51,7 +55,8 @@ public class Oil : MonoBehaviour {
         for (int i = 0; i < wheelColliders.Length; i++) {
             // The stiffness is saved before it is overwritten, so the restore below can put it
             // back.
-            defaultSlips[i] = wheelColliders[i].sidewaysFriction.stiffness;
+            if (first)
+                defaultSlips[i] = wheelColliders[i].sidewaysFriction.stiffness;
             frictionCurves[i] = wheelColliders[i].sidewaysFriction;
             // The curve is a struct copy, so it has to be assigned back to sidewaysFriction to
             // take effect.
@@ -64,11 +69,11 @@ public class Oil : MonoBehaviour {
 
         // wait for 2 seconds.
         yield return new WaitForSeconds(2f);
+        if (--slips > 0)
+            yield break;
 
         // assign default slips and wheel friction curves.
         for (int i = 0; i < wheelColliders.Length; i++) {
-            // A second entry within two seconds re-reads the already lowered stiffness as the
-            // default, so grip can stay low.
             frictionCurves[i].stiffness = defaultSlips[i];
             wheelColliders[i].sidewaysFriction = frictionCurves[i];
             wheelColliders[i].GetComponent<RCCWheelSkidmarks>().oilMarks = false;

@@ -231,6 +231,8 @@ public class JobTests {
 		Assert.Equal(new[] { (0.25f, true), (0.25f, true), (0.25f, true), (0.25f, true) }, Wheels());
 		Do("wait 0.5");
 		Assert.Equal(new[] { (1f, false), (1f, false), (1f, false), (1f, false) }, Wheels());
+		Do("enter OilSlick", "enter OilSlick", "wait 1", "enter OilSlick", "wait 2");
+		Assert.All(Wheels(), w => Assert.Equal((1f, false), w));
 	}
 
 	[Fact]
