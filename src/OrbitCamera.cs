@@ -32,7 +32,7 @@ using UnityEngine;
         {
             // Speed is per frame: 5 * .02 gives 0.1 degrees each frame, plus 20 degrees per
             // second.
-            x += 00f+xSpeed * .02f + Time.deltaTime* 20f;
+            x += xSpeed * .02f + Time.deltaTime* 20f;
             // Lerp smooths toward x, so the view lags slightly behind the raw angle.
             smoothX = Mathf.Lerp (smoothX, x, Time.deltaTime * 5);
             smoothY = Mathf.Lerp (smoothY, y, Time.deltaTime * 5);
