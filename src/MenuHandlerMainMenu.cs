@@ -185,10 +185,10 @@ public class MenuHandlerMainMenu : MonoBehaviour {
 		PlayerPrefs.SetInt("CarIndex",carIndex);
 	}
 	
-	public void SelectScene(string selectedLevelIndex){
+	public void SelectScene(string sceneName){
 		
 		// StartScene passes this value to LoadLevel as a scene name.
-		PlayerPrefs.SetString("SceneIndex",selectedLevelIndex);
+		PlayerPrefs.SetString("SceneIndex",sceneName);
 	}
 	
 	public void StartScene(){
