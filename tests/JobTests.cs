@@ -1,4 +1,4 @@
-// A test a job of shared/jobs.md, through the example's scenes and commands, then the rules the
+// A test a job of the game, through the example's scenes and commands, then the rules the
 // jobs rest on.
 using System;
 using System.IO;
